@@ -15,14 +15,11 @@ namespace DTMTZIDCHART.Ui.View
     using uDTM.Common;
     using uDTM.Core2;
     using uDTMBase.Common;
-    using uDTMBase.DataStructures;
     using uFdiDtm.Common;
     using uFdiDtm.Common.Utility;
     using uFdiDtm.DataContracts;
-    using uFdiDtm.DataContracts.Constants;
     using uFdiDtm.DeviceUI;
     using uFdiDtm.DeviceUI.ViewModel;
-    using uFDI.CustomObject;
 
     /// <summary>
     /// About view showing the DTM and device information.

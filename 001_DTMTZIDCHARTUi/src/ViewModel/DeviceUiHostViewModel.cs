@@ -19,7 +19,6 @@ using uDTM.Common;
 using uDTMBase.Common;
 using uFDI.Infrastructure;
 using uFdiDtm.Common;
-using uFdiDtm.Common.SerialUSBComms;
 using uFdiDtm.DataContracts;
 using uFdiDtm.DataContracts.PackageInstanceManagement;
 using uFdiDtm.DeviceUI;
@@ -30,7 +29,6 @@ using uFdiDtm.DeviceUI.ViewModel;
 
 using Fdi.Ui;
 using Fdi.Ui.View;
-using DEV.UI.Shell.WPF.Helpers;
 
 namespace DTMTZIDCHART.Ui.ViewModel
 {
@@ -282,6 +280,11 @@ namespace DTMTZIDCHART.Ui.ViewModel
             IDeviceAccess offlineDeviceAccess = new DeviceAccess(this, _PackageInfo.InstanceInfo.InstanceId, uFdiDtm.DataContracts.EditContextReference.OfflineParameters, _Log);
             var trace = new TraceErrorLog(_Log);
             _EditContextManager = new EditContextManager(this, onlineDeviceAccess, offlineDeviceAccess, _Log);
+            // The host's device instance UI manager renders the pages, and its UIP manager reports
+            // each UIP that it starts.
+            _DeviceInstanceUiManager = UiDmsHandler.DeviceInstanceUiManager;
+            _UIPManager = UiDmsHandler.UipManager;
+            _UIPManager.UipCreated += OnUipCreated;
 
             PerformActionOnUiThread(() =>
             {
@@ -415,7 +418,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
                     _Log.Error("DeviceUiHostViewModel::LoadEntryPointUi:Unable to retrieve the editContext for Uid View");
                     PerformActionOnUiThread(delegate
                     {
-                        IsShowProgressView = true;
+                        IsShowProgressView = false;
                     });
                     return;
                 }

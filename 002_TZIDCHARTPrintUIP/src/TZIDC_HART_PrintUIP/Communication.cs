@@ -25,6 +25,11 @@ namespace TZIDC_HART_PrintUIP
         AssemblyPackageInformation _PackageInformation = null;
 
         /// <summary>
+        /// The online data source that EnableCommunication created.
+        /// </summary>
+        public IDataSource OnlineDataSource => _OnlineDataSource;
+
+        /// <summary>
         /// Initializes the specified package information.
         /// </summary>
         /// <param name="packageInfo">package Info.</param>

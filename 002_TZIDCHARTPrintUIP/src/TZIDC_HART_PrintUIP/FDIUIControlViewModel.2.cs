@@ -13,6 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
+using TZIDC_HART_PrintUIP.Resources.UAMs;
 using uFdiUIP.Core.Common;
 using uFdiUIP.Core.Log;
 using uFdiUIP.DataTypes;
@@ -651,11 +652,41 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
             stackpanel1.SetValue(StackPanel.MarginProperty, new Thickness(5));
 
             FrameworkElementFactory of = new FrameworkElementFactory(typeof(TextBlock));
-            of.SetValue(TextBlock.TextProperty, " ");
+            of.SetValue(TextBlock.TextProperty, " / " + totalPageNumbers);
 
             stackpanel1.AppendChild(pageNum);
             stackpanel1.AppendChild(of);
             factoryGrid.AppendChild(stackpanel1);
+
+            localDataTemplate.VisualTree = factoryGrid;
+            return localDataTemplate;
+        }
+
+        private DataTemplate GetHeaderTemplate()
+        {
+            DataTemplate localDataTemplate = new DataTemplate();
+            FrameworkElementFactory factoryGrid = new FrameworkElementFactory(typeof(System.Windows.Controls.Grid)); // Root element 1
+            FrameworkElementFactory border = new FrameworkElementFactory(typeof(System.Windows.Controls.Border));
+            border.SetValue(System.Windows.Controls.Border.BorderBrushProperty, System.Windows.Media.Brushes.Black);
+            // Only the bottom edge is drawn, as a rule line below the header.
+            border.SetValue(System.Windows.Controls.Border.BorderThicknessProperty, new System.Windows.Thickness(0, 0, 0, 1));
+            factoryGrid.AppendChild(border);
+
+            FrameworkElementFactory stackpanel = new FrameworkElementFactory(typeof(StackPanel));
+            stackpanel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            stackpanel.SetValue(StackPanel.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            stackpanel.SetValue(StackPanel.MarginProperty, new Thickness(5));
+
+            // The device type and tag read from the device name the report on every page.
+            FrameworkElementFactory deviceTypeTextBox = new FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
+            deviceTypeTextBox.SetValue(TextBlock.TextProperty, DeviceTransmTypeData + "  ");
+            deviceTypeTextBox.SetValue(TextBlock.FontWeightProperty, FontWeights.Bold);
+            stackpanel.AppendChild(deviceTypeTextBox);
+
+            FrameworkElementFactory tagTextBox = new FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
+            tagTextBox.SetValue(TextBlock.TextProperty, DeviceTagData);
+            stackpanel.AppendChild(tagTextBox);
+            factoryGrid.AppendChild(stackpanel);
 
             localDataTemplate.VisualTree = factoryGrid;
             return localDataTemplate;

@@ -3,24 +3,247 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using System.Xml.Serialization;
 using TZIDC_HART_PrintUIP.Resources;
 using TZIDC_HART_PrintUIP.Resources.UAMs;
 using uFdiUIP.Core.Common;
-using uFdiUIP.Core.Configuration;
+using uFdiUIP.Core.DataAccess;
 using uFdiUIP.Core.Log;
-using uFdiUIP.Core.Threading;
 using uFdiUIP.DataTypes;
 using uFdiUIP.Service.FDI;
-using uFdiUIP.Service.Log;
-using uFdiUIP.Service.Modules;
 
 namespace TZIDC_HART_PrintUIP
 {
     public partial class FDIUIControlViewModel : BaseViewModel
     {
+        #region Fields
+
+        /// <summary>
+        /// The report layout shipped with the UIP.
+        /// </summary>
+        private const string PrintLayoutResource = "TZIDC_HART_PrintUIP.Resources.UAMs.PrintLayout.xml";
+
+        private readonly PrintLayout _PrintLayout;
+        private readonly IDataSource _OnlineDataSource;
+        private readonly List<string> _FailedGroupConditionItems = new List<string>();
+        private bool _Parameterfailedtooperate;
+        private string _ExportedFilePath;
+        private IProgress<ProgressReportModel> progressModel;
+        private int _ReadProgressPercentage;
+        private bool _SaveLogEnable;
+        private string _DeviceTransmTypeData;
+        private string _DeviceTagData;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Loads the report layout and shows its groups with no values loaded.
+        /// </summary>
+        /// <param name="deviceModel">The FDI host's device model, which serves the UIP's strings.</param>
+        /// <param name="onlineDataSource">The data source that reads the device.</param>
+        /// <param name="log">The logger.</param>
+        public FDIUIControlViewModel(DeviceModel deviceModel, IDataSource onlineDataSource, ILogger log)
+        {
+            DeviceModel = deviceModel;
+            _OnlineDataSource = onlineDataSource;
+            Log = log;
+
+            using (Stream layoutStream = typeof(FDIUIControlViewModel).Assembly.GetManifestResourceStream(PrintLayoutResource))
+            {
+                _PrintLayout = (PrintLayout)new XmlSerializer(typeof(PrintLayout)).Deserialize(layoutStream);
+            }
+            ItemCollection = _PrintLayout.ItemCollection;
+            VariableDefinationCollection = _PrintLayout.Variables;
+            EnumItemCollection = _PrintLayout.Enumerations.ToDictionary(table => table.Name, table => table.Items);
+            BitItemCollection = _PrintLayout.BitEnumerations.ToDictionary(table => table.Name, table => table.Items);
+            CommandResponseDictionary = _PrintLayout.Responses.ToDictionary(response => response.Id, response => response.Text);
+
+            ReadCommand = new RelayCommand(LoadDeviceConfiguration);
+            ExportCommand = new RelayCommand(GenerateReportPreview);
+
+            FillGroupItemCollection();
+            UpdateUICollection();
+        }
+
+        #endregion
+
+        #region Properties
+
+        public DeviceModel DeviceModel { get; }
+        public ILogger Log { get; }
+        public ICommand ReadCommand { get; }
+        public ICommand ExportCommand { get; }
+
+        /// <summary>
+        /// The groups of the report, as the grid shows them.
+        /// </summary>
+        public ObservableCollection<ParameterGroup> ParameterGroups { get; } = new ObservableCollection<ParameterGroup>();
+
+        /// <summary>
+        /// Each parameter of the layout with the header of its group.
+        /// </summary>
+        public Dictionary<Param, string> GroupItemCollection { get; } = new Dictionary<Param, string>();
+
+        public UamItemCollection ItemCollection { get; }
+        public List<VariableDefinition> VariableDefinationCollection { get; }
+        public Dictionary<string, List<EnumerationItem>> EnumItemCollection { get; }
+        public Dictionary<string, List<BitEnumerationItem>> BitItemCollection { get; }
+
+        /// <summary>
+        /// The response texts of the device, by symbolic id.
+        /// </summary>
+        public Dictionary<string, string> CommandResponseDictionary { get; }
+
+        /// <summary>
+        /// The text of each enumerated value read, by parameter name; a unit is looked up here.
+        /// </summary>
+        public Dictionary<string, string> UnitCollection { get; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The lines of the user log.
+        /// </summary>
+        public ObservableCollection<string> LogLines { get; } = new ObservableCollection<string>();
+
+        public int ReadProgressPercentage
+        {
+            get { return _ReadProgressPercentage; }
+            set
+            {
+                _ReadProgressPercentage = value;
+                OnPropertyChanged("ReadProgressPercentage");
+            }
+        }
+
+        public bool SaveLogEnable
+        {
+            get { return _SaveLogEnable; }
+            set
+            {
+                _SaveLogEnable = value;
+                OnPropertyChanged("SaveLogEnable");
+            }
+        }
+
+        public string DeviceTransmTypeData
+        {
+            get { return _DeviceTransmTypeData; }
+            set
+            {
+                _DeviceTransmTypeData = value;
+                OnPropertyChanged("DeviceTransmTypeData");
+            }
+        }
+
+        public string DeviceTagData
+        {
+            get { return _DeviceTagData; }
+            set
+            {
+                _DeviceTagData = value;
+                OnPropertyChanged("DeviceTagData");
+            }
+        }
+
+        #endregion
+
+        #region Read
+
+        /// <summary>
+        /// Lists each parameter of the layout with the header of its group.
+        /// </summary>
+        private void FillGroupItemCollection()
+        {
+            foreach (Group group in ItemCollection.GroupItems.Group)
+            {
+                foreach (Param param in group.Items.Params)
+                {
+                    GroupItemCollection.Add(param, group.Header);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Off the UI thread: leaves out the groups whose condition is false, shows the rows with
+        /// progress, reads every parameter of the layout through the online data source and binds
+        /// the values read.
+        /// </summary>
+        private void ReadDeviceParametersFromDevice(IProgress<ProgressReportModel> progress)
+        {
+            Task.Run(() =>
+            {
+                try
+                {
+                    FillGroupItemCollection();
+
+                    _FailedGroupConditionItems.Clear();
+                    ConditionValidator conditionValidator = new ConditionValidator();
+                    foreach (ConditionValue condition in _PrintLayout.Conditions)
+                    {
+                        conditionValidator.ConditionHandleDictionary[condition.Name] = condition.Value;
+                    }
+                    foreach (Group group in ItemCollection.GroupItems.Group.Where(group => !string.IsNullOrEmpty(group.Condition)))
+                    {
+                        object conditionValue = conditionValidator.GetExpressionValue("return " + conditionValidator.EvaluateCondition(group.Condition) + ";");
+                        if (!true.Equals(conditionValue))
+                        {
+                            _FailedGroupConditionItems.Add(group.Header);
+                        }
+                    }
+
+                    UpdateUICollectionforProgresscount(progress);
+                    List<ReadResult> readParameterList = _OnlineDataSource.Read(GroupItemCollection.Keys.Select(param => param.Name).Distinct());
+                    BindReadParameterDetail(readParameterList);
+                }
+                catch (Exception ex)
+                {
+                    Log.Exception("FDIUIControlViewModel::ReadDeviceParametersFromDevice: reading the device failed", ex, LogType.FileOnly);
+                    UpdateLoggerInfo(ex.Message);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Adds a line to the user log.
+        /// </summary>
+        private void UpdateLoggerInfo(string message)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                LogLines.Add(DateTime.Now.ToString("T") + "  " + message);
+            });
+        }
+
+        /// <summary>
+        /// The unit text cached in UnitCollection under the unit parameter's name; empty when the
+        /// parameter has no unit parameter or it has not been read.
+        /// </summary>
+        private string GetUnitValue(string unitParameterName)
+        {
+            string unit;
+            return unitParameterName != null && UnitCollection.TryGetValue(unitParameterName, out unit) ? unit : string.Empty;
+        }
+
+        /// <summary>
+        /// The label of a pipe diameter with the unit that the device read for it, e.g.
+        /// "Pipe diameter 1 [mm]".
+        /// </summary>
+        private string UpdatePipeDiameterLabel(VariableDefinition parameterDetail, List<ReadResult> readParameterList)
+        {
+            string unitParameterName = GroupItemCollection.Keys.Where(param => param.Name == parameterDetail.Name).Select(param => param.Unit).FirstOrDefault();
+            bool unitRead = readParameterList.Any(result => result.Name == unitParameterName && result.StatusCode == StatusCode.OK);
+            string unit = GetUnitValue(unitParameterName);
+            return unitRead && !string.IsNullOrEmpty(unit) ? parameterDetail.Label + " [" + unit + "]" : parameterDetail.Label;
+        }
+
+        #endregion
+
 #region BindReadParameter
         /// <summary>
         /// BindReadParameterDetail

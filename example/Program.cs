@@ -90,7 +90,8 @@ namespace TZIDC.Example
                 new OnlineCommunicationChannel(Path.Combine(baseDirectory, "device-values.txt"), 0),
                 new DeviceModel());
             Window printWindow = new Window { Title = "Print", Width = 700, Height = 700, Content = printView };
-            ((UipManager)uiDmsHandler.UipManager).StartUip("print", printWindow.Close);
+            UipInfo printUip = ((UipManager)uiDmsHandler.UipManager).StartUip("print", printWindow.Close);
+            printWindow.Closed += (sender, e) => printUip.OnClosed();
             printWindow.Show();
 
             application.Run(deviceWindow);

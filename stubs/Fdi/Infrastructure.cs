@@ -1,6 +1,7 @@
 // Stand-ins for the FDI host infrastructure (uFDI.Infrastructure*): the UI contexts and trace
 // levels, and the FDI host's UIP manager with the UIPs that it runs. The UIP manager is a plain
-// host stand-in: it raises UipCreated for a UIP that the host starts, and a UIP closes when shut down.
+// host stand-in: it raises UipCreated for a UIP that the host starts; a UIP shut down closes, and
+// reports Closed when the host tells it that it has closed.
 namespace uFDI.Infrastructure
 {
     using System;
@@ -73,7 +74,7 @@ namespace uFDI.Infrastructure
         /// <summary>
         /// Registers a started UIP; the shutdown action closes it.
         /// </summary>
-        public IUipInfo StartUip(string invokeId, Action shutdown)
+        public UipInfo StartUip(string invokeId, Action shutdown)
         {
             UipInfo uipInfo = new UipInfo(invokeId, shutdown);
             UipCreated?.Invoke(this, new UipCreatedEventArgs(uipInfo));
@@ -103,9 +104,16 @@ namespace uFDI.Infrastructure
         public IAsyncResult BeginShutdown(AsyncCallback callback, object state)
         {
             _Shutdown?.Invoke();
+            return AsyncCall.Completed(true, callback);
+        }
+
+        /// <summary>
+        /// Called by the host when the UIP has closed.
+        /// </summary>
+        public void OnClosed()
+        {
             Status = UipStatus.Closed;
             StatusChanged?.Invoke(this, EventArgs.Empty);
-            return AsyncCall.Completed(true, callback);
         }
 
         public void EndShutdown(IAsyncResult result)

@@ -38,6 +38,17 @@ namespace TZIDC.Tests
         }
 
         [Fact]
+        public void EnableCommunication_CreatesTheDataSourceThatTheShippedRegistryNames()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceRegistry.xml"), Path.Combine(_PackagePath, "DeviceRegistry.xml"));
+            Communication communication = new Communication();
+            communication.Initialize(new AssemblyPackageInformation { Path = _PackagePath }, PrintUip.DeviceTypeName, new TraceLogger(), new TypeLoader());
+
+            Assert.True(communication.EnableCommunication(new Channel()));
+            Assert.NotNull(communication.OnlineDataSource);
+        }
+
+        [Fact]
         public void EnableCommunication_FailsWithoutChannel()
         {
             Assert.False(CreateCommunication("Online", typeof(RecordingDataSource).AssemblyQualifiedName).EnableCommunication(null));

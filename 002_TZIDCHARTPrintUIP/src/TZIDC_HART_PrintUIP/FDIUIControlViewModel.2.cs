@@ -652,7 +652,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
             stackpanel1.SetValue(StackPanel.MarginProperty, new Thickness(5));
 
             FrameworkElementFactory of = new FrameworkElementFactory(typeof(TextBlock));
-            of.SetValue(TextBlock.TextProperty, " / " + totalPageNumbers);
+            of.SetValue(TextBlock.TextProperty, " of " + totalPageNumbers);
 
             stackpanel1.AppendChild(pageNum);
             stackpanel1.AppendChild(of);

@@ -17,10 +17,10 @@ namespace TZIDC_HART_PrintUIP.Resources.UAMs
         public List<VariableDefinition> Variables { get; set; }
 
         [XmlArrayItem("Enum")]
-        public List<EnumerationTable> Enumerations { get; set; }
+        public List<EnumerationTable<EnumerationItem>> Enumerations { get; set; }
 
         [XmlArrayItem("BitEnum")]
-        public List<BitEnumerationTable> BitEnumerations { get; set; }
+        public List<EnumerationTable<BitEnumerationItem>> BitEnumerations { get; set; }
 
         [XmlArrayItem("Response")]
         public List<ResponseText> Responses { get; set; }
@@ -110,13 +110,16 @@ namespace TZIDC_HART_PrintUIP.Resources.UAMs
         public string Value { get; set; }
     }
 
-    public class EnumerationTable
+    /// <summary>
+    /// An enumeration or bit table: its name and its items.
+    /// </summary>
+    public class EnumerationTable<TItem>
     {
         [XmlAttribute]
         public string Name { get; set; }
 
         [XmlElement("Item")]
-        public List<EnumerationItem> Items { get; set; }
+        public List<TItem> Items { get; set; }
     }
 
     public class EnumerationItem
@@ -128,22 +131,11 @@ namespace TZIDC_HART_PrintUIP.Resources.UAMs
         public string Label { get; set; }
     }
 
-    public class BitEnumerationTable
+    /// <summary>
+    /// An item of a bit table, whose value is the mask of its bits.
+    /// </summary>
+    public class BitEnumerationItem : EnumerationItem
     {
-        [XmlAttribute]
-        public string Name { get; set; }
-
-        [XmlElement("Item")]
-        public List<BitEnumerationItem> Items { get; set; }
-    }
-
-    public class BitEnumerationItem
-    {
-        [XmlAttribute]
-        public int Value { get; set; }
-
-        [XmlAttribute]
-        public string Label { get; set; }
     }
 
     /// <summary>

@@ -159,17 +159,17 @@ namespace DTMTZIDCHART.Ui.ViewModel
             // example, AppDataPath "C:\Data" gives "C:\Data\Package\", and the icon path becomes
             // "C:\Data\Package\<PackageId>\Resources\Device.ico".
             _PackagePath = System.IO.Path.Combine(_DtmInfo.AppDataPath , "Package\\");
-            if (System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Device.ico", _PackagePath, packageInfo.CatalogItem.PackageId)))
+            if (packageInfo?.CatalogItem != null && System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Device.ico", _PackagePath, packageInfo.CatalogItem.PackageId)))
             {
                 _IdentificationHeader.DeviceIcon = string.Format(@"{0}{1}\Resources\Device.ico", _PackagePath, packageInfo.CatalogItem.PackageId);
             }
             // A PNG manufacturer logo is preferred over a JPG. If neither file exists,
             // ManufactureIcon is left unset.
-            if (System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Manufacturer.png", _PackagePath, packageInfo.CatalogItem.PackageId)))
+            if (packageInfo?.CatalogItem != null && System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Manufacturer.png", _PackagePath, packageInfo.CatalogItem.PackageId)))
             {
                 _IdentificationHeader.ManufactureIcon = string.Format(@"{0}{1}\Resources\Manufacturer.png", _PackagePath, packageInfo.CatalogItem.PackageId);
             }
-            else if (System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Manufacturer.jpg", _PackagePath, packageInfo.CatalogItem.PackageId)))
+            else if (packageInfo?.CatalogItem != null && System.IO.File.Exists(string.Format(@"{0}{1}\Resources\Manufacturer.jpg", _PackagePath, packageInfo.CatalogItem.PackageId)))
             {
                 _IdentificationHeader.ManufactureIcon = string.Format(@"{0}{1}\Resources\Manufacturer.jpg", _PackagePath, packageInfo.CatalogItem.PackageId);
             }
@@ -467,6 +467,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
                                     {
                                         IsShowProgressView = false;
                                     });
+                                    return;
                                 }
                                 //do not move this block of code before start of the try block RATIONA1837994
                                 CreateUIDRenderer(editContext, deviceUIContent, nodeSpecifier);
@@ -522,7 +523,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
                             // shows it.
                             deviceUIContent.UidView = SelectedUidView = _DeviceInstanceUiManager.EndCreateUidRenderer(result);
                             if (SelectedUidView != null && SelectedUidView.MenuTreeView != null)
-                                SelectedNetworkItem.TreeViewItemList = SelectedUidView.MenuTreeView as TreeView;
+                                deviceUIContent.TreeViewItemList = SelectedUidView.MenuTreeView as TreeView;
                             _EditContextManager?.SelectActiveEditContext(editContext);
                         }
                         catch (Exception e)

@@ -154,9 +154,9 @@ namespace DTMTZIDCHART.Ui.ViewModel
             }
             set
             {
-                // A new value is accepted only while the stored status is exactly "Connected". Any
-                // other status leaves the visibility as it was.
-                if (_CommunicationStatus == "Connected")
+                // A new value is accepted only while the stored status is the localized connected
+                // text. Any other status leaves the visibility as it was.
+                if (_CommunicationStatus == _Resources.GetString("Res_Connected"))
                 {
                     _CommunicationInProgress = value;
                     OnPropertyChanged("CommunicationInProgress");
@@ -444,7 +444,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
                     // The icon and text follow the connection state, matching the Device and
                     // Dataset branches.
                     DatasourceState = _DtmInfo.StateMachine==DTMState.DTM_CONNECTED ? new BitmapImage(new Uri("pack://application:,,,/DTMTZIDCHART.Ui;component/Resources/device.ico")) : new BitmapImage(new Uri("pack://application:,,,/DTMTZIDCHART.Ui;component/Resources/database.ico"));
-                    DataSourceStatus = _DtmInfo.StateMachine == DTMState.DTM_CONNECTED ? "Device" : "Dataset";
+                    DataSourceStatus = _DtmInfo.StateMachine == DTMState.DTM_CONNECTED ? _Resources.GetString("Res_Device") : _Resources.GetString("Res_DataSet");
                 }
             }
             else
@@ -618,6 +618,13 @@ namespace DTMTZIDCHART.Ui.ViewModel
                 {
                     _EditContextManager.ActiveEditContextChanged -= new Action<EditContext, EditContext>(ActiveEditContextChanged);
                     _EditContextManager = null;
+                }
+                if (_ActiveEditContext != null)
+                {
+                    // Detaches from the context still active, which ActiveEditContextChanged never
+                    // got to remove.
+                    _ActiveEditContext.Changed -= new Action(OnEditContextChanged);
+                    _ActiveEditContext = null;
                 }
                 // Each setter raises PropertyChanged, so bound images clear.
                 CommStatusIcon = null;

@@ -462,7 +462,7 @@ public class ConditionValidator
         // Replace identifier names with literal expressions
         var rootCompilationUnit = _RootSyntax.ReplaceNodes(_Lookup.Keys, (s, d) => _Lookup[s]);
 
-        var provider = new Microsoft.CSharp.CSharpCodeProvider();
+        using var provider = new Microsoft.CSharp.CSharpCodeProvider();
         var parameters = new CompilerParameters();
 
         // True - memory generation, false - external file generation

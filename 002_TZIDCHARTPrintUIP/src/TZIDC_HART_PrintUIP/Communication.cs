@@ -135,13 +135,12 @@ namespace TZIDC_HART_PrintUIP
         }
 
         /// <summary>
-        /// Despite its name, this reads the registry file and deserializes it into _DeviceTypes. If
-        /// deserialization throws, the reader is not closed.
+        /// Despite its name, this reads the registry file and deserializes it into _DeviceTypes.
         /// </summary>
         public void Serialize(string path)
         {
             XmlSerializer deviceSerializer = new XmlSerializer(typeof(DeviceTypes));
-            StreamReader streamReader = new StreamReader(System.IO.Path.Combine(path));
+            using StreamReader streamReader = new StreamReader(System.IO.Path.Combine(path));
 
             _DeviceTypes = (DeviceTypes)deviceSerializer.Deserialize(streamReader);
             streamReader.Close();

@@ -348,9 +348,7 @@ namespace TZIDC_HART_PrintUIP
                                     // unit from the group entry. Every conversion below works on
                                     // this text, except the date.
                                     parameterDetail.Value = GetDeviceValue(parameterDetail, responce, grpDetail.Key.Unit);
-                                    // A successful read cancels an earlier loss, so a failure
-                                    // without diagnostics followed by any good read does not
-                                    // trigger the connection-lost message.
+                                    // A successful read counts the connection as present.
                                     communication = true;
                                 }
                                 else
@@ -359,10 +357,14 @@ namespace TZIDC_HART_PrintUIP
                                     // neither logged nor printed.
                                     if (CheckVisible(responce.Name))
                                         continue;
+                                    // Only a failure without diagnostic info marks the connection
+                                    // as lost. The flag is cleared here in the loop, so the check
+                                    // after this response sees it.
+                                    if (responce.DiagnosticInfo == null)
+                                        communication = false;
                                     // BeginInvoke queues the failure logging at Send priority and
                                     // returns without waiting, so the loop goes on before the
-                                    // message is written. The communication flag is cleared inside
-                                    // this queued callback, not in the loop itself.
+                                    // message is written.
                                     Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Send, new Action(() =>
                                        {
                                            // With diagnostic info the failure is logged with the
@@ -394,11 +396,6 @@ namespace TZIDC_HART_PrintUIP
                                            {
                                                UpdateLoggerInfo(responce.Name + " - " + DeviceModel.ResourceProvider.GetString("res_responseUndefined"));
                                                _Parameterfailedtooperate = false;
-                                               // Only this path, a failure with no diagnostic info,
-                                               // marks the connection as lost. Failures with
-                                               // diagnostic info are logged but do not stop the
-                                               // report.
-                                               communication = false;
                                            }
                                        }));
                                 }
@@ -2276,12 +2273,13 @@ namespace TZIDC_HART_PrintUIP
                                                 parameterDetail.Label = DeviceModel.ResourceProvider.GetString("res_UpperLimit");
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
-                                            else if (parameterDetail.Name == "date")
+                                            else if (parameterDetail.Name == "date" && responce.Value != null)
                                             {
                                                 // The date is formatted from the raw response value,
-                                                // not from the converted text, so this branch needs
-                                                // the response to carry a value. DateTime.Parse uses
-                                                // the current thread culture.
+                                                // not from the converted text, so only a response
+                                                // that carries a value takes this branch; a failed
+                                                // read prints the stored value below. DateTime.Parse
+                                                // uses the current thread culture.
                                                 parameterDetail.Label = "Date";
                                                 string str1 = ((object)responce.Value.Value).ToString();
                                                 DateTime dt = DateTime.Parse(str1);
@@ -2322,20 +2320,19 @@ namespace TZIDC_HART_PrintUIP
                                 // it has been printed.
                                 if (parameterDetail.Label == "Device Type" || parameterDetail.Label == "Gerätetyp")
                                 {
-                                    DeviceTransmTypeData = parameterDetail.Value.ToString();
+                                    DeviceTransmTypeData = parameterDetail.Value?.ToString();
                                 }
 
                                 // DeviceTagData is picked the same way, by the label "Tag" or the
                                 // German "Stellenbez.". The tag branch sets the English form.
                                 if (parameterDetail.Label == "Tag" || parameterDetail.Label == "Stellenbez.")
                                 {
-                                    DeviceTagData = parameterDetail.Value.ToString();
+                                    DeviceTagData = parameterDetail.Value?.ToString();
                                 }
                             }
                             // This check sits inside the loop over read results, so it runs after
-                            // every response, not once per group. It sees a lost connection only
-                            // if the last failure without diagnostic info has already cleared the
-                            // flag and no later successful read has set it back to true.
+                            // every response, not once per group. It sees a lost connection right
+                            // after the failure without diagnostic info that cleared the flag.
                             if (!communication)
                             {
                                 // The loss is reported three times: in the user log, in the

@@ -104,15 +104,16 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
             // Progress is cleared on every path: in the callback's finally, or in the catch if
             // BeginCommit throws.
             _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            // The callback ends the commit on the context that began it, even if the active
+            // context has changed or the command was disposed meanwhile.
+            EditContext editContext = _activeEditContext;
             try
             {
-                   // The callback reads the _activeEditContext field when the commit completes,
-                   // not a copy taken here.
                    _activeEditContext.BeginCommit((asyncResult) =>
                 {
                     try
                     {
-                        _activeEditContext.EndCommit(asyncResult);
+                        editContext.EndCommit(asyncResult);
 
                     }
                     catch (Exception ex)
@@ -122,7 +123,7 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
                     }
                     finally
                     {
-                        _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                        editContext.DeviceUiHostViewModel.IsShowProgressView = false;
                     }
                 }, null);
             }

@@ -102,15 +102,16 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
             // Progress is cleared on every path: in the callback's finally, or in the catch if
             // BeginRevert throws.
             _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            // The callback ends the revert on the context that began it, even if the active
+            // context has changed or the command was disposed meanwhile.
+            EditContext editContext = _activeEditContext;
             try
             {
-                // The callback reads the _activeEditContext field when the revert completes, not a
-                // copy taken here.
                 _activeEditContext.BeginRevert((asyncResult) =>
                 {
                     try
                     {
-                        _activeEditContext.EndRevert(asyncResult);
+                        editContext.EndRevert(asyncResult);
 
                     }
                     catch (Exception ex)
@@ -119,7 +120,7 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
                     }
                     finally
                     {
-                        _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                        editContext.DeviceUiHostViewModel.IsShowProgressView = false;
                     }
                 }, null);
 

@@ -212,7 +212,7 @@ namespace DTMTZIDCHART.Ui.View
             // LanguageID is used as a Windows culture identifier. For example, 1031 gives "de-DE"
             // and selects Resources-DE. It is resolved first because the readonly _CloseText can
             // only be assigned in the constructor.
-            _Resources = GetResourceManger(CultureInfo.GetCultureInfo((int)dtmInfo.LanguageID));
+            _Resources = GetResourceManager(CultureInfo.GetCultureInfo((int)dtmInfo.LanguageID));
             _CloseText = _Resources.GetString("Res_Close");
 
             _DtmInfo = dtmInfo;
@@ -240,7 +240,6 @@ namespace DTMTZIDCHART.Ui.View
             {
                 string[] dirContents;
                 string stThemePath = string.Empty;
-                ResourceDictionary rsThemeResource = new ResourceDictionary();
                 string strPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 // Theme choice: the first .xaml file in the Theme folder beside this assembly is
                 // merged on top of the existing resources. If the folder is missing or empty, the
@@ -254,7 +253,7 @@ namespace DTMTZIDCHART.Ui.View
                     {
                         // Directory.GetFiles does not guarantee any order, so with several .xaml
                         // files the one picked is not predictable.
-                        stThemePath = dirContents.Where(package => Path.GetExtension(package).Equals(".xaml")).FirstOrDefault();
+                        stThemePath = dirContents.Where(file => Path.GetExtension(file).Equals(".xaml")).FirstOrDefault();
                         if (!string.IsNullOrEmpty(stThemePath))
                         {
                             this.Resources.MergedDictionaries.Add(new ResourceDictionary() { Source = new Uri(stThemePath, UriKind.Absolute) });
@@ -307,7 +306,7 @@ namespace DTMTZIDCHART.Ui.View
         /// or other regions of the same language such as "de-AT", falls back to the English
         /// resources.
         /// </summary>
-        private ResourceManager GetResourceManger(CultureInfo culture)
+        private ResourceManager GetResourceManager(CultureInfo culture)
         {
             if (culture.Name == "en-US")
             {

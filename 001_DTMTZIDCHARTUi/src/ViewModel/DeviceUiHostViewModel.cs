@@ -137,7 +137,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
             _DtmInfo = dtmInfo;
             // LanguageID is used as a Windows LCID. GetCultureInfo throws CultureNotFoundException
             // for an LCID the platform does not know.
-            _Resources = GetResourceManger(System.Globalization.CultureInfo.GetCultureInfo((int)dtmInfo.LanguageID));
+            _Resources = GetResourceManager(System.Globalization.CultureInfo.GetCultureInfo((int)dtmInfo.LanguageID));
             _ApplyText = _Resources.GetString("Res_Apply");
             _CloseText = _Resources.GetString("Res_Close");
             _RevertText = _Resources.GetString("Res_Revert");
@@ -186,7 +186,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
         /// including neutral ones such as "de", falls back to English. The base names must match
         /// the embedded resource names, otherwise GetString fails at lookup time.
         /// </summary>
-        private ResourceManager GetResourceManger(CultureInfo culture)
+        private ResourceManager GetResourceManager(CultureInfo culture)
         {
             if (culture.Name == "en-US")
             {
@@ -296,7 +296,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
                 {
                     try
                     {
-                        IDeviceInstanceUiManager onlineDmm = _DeviceInstanceUiManager.EndCreateOnlineDeviceBrowser(callback);
+                        _DeviceInstanceUiManager.EndCreateOnlineDeviceBrowser(callback);
                     }
                     catch (Exception ex)
                     {
@@ -432,7 +432,6 @@ namespace DTMTZIDCHART.Ui.ViewModel
             {
                 try
                 {
-                    var requestId = Guid.NewGuid();
                     EditContext editContext = null;
 
                     // Edit contexts are kept per node path, so a menu opened before reuses its

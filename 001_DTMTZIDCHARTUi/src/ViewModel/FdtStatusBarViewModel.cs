@@ -29,7 +29,7 @@ namespace DTMTZIDCHART.Ui.ViewModel
     public class FdtStatusBarViewModel : ViewModelBase, IDisposable
     {
 
-        #region Articles
+        #region Fields
         private DtmInfo _DtmInfo;
         Dispatcher _Dispatcher;
         EditContextManager _EditContextManager;

@@ -17,7 +17,7 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
         /// Enabled only while the active edit context has pending changes. Until the manager
         /// reports an active context, CanExecute stays false.
         /// </summary>
-        private EditContextManager deviceUiHostViewModel;
+        private EditContextManager editContextManager;
         private Dispatcher dispatcher;
         private EditContext _activeEditContext;
         ILogger _Log;
@@ -28,14 +28,14 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
         /// Initializes the revert command controller 
         /// </summary>
         /// <param name="dispatcher">Dispatcher</param>
-        /// <param name="deviceUiHostViewModel">EditContext Manager</param>
+        /// <param name="editContextManager">EditContext Manager</param>
         /// <param name="_Log">ILogger</param>
-        public RevertCommand(Dispatcher dispatcher, EditContextManager deviceUiHostViewModel,ILogger _Log)
+        public RevertCommand(Dispatcher dispatcher, EditContextManager editContextManager,ILogger _Log)
         {
-            this.deviceUiHostViewModel = deviceUiHostViewModel;
-            // deviceUiHostViewModel must be non-null; the subscription is made before any other
+            this.editContextManager = editContextManager;
+            // editContextManager must be non-null; the subscription is made before any other
             // field is set.
-            this.deviceUiHostViewModel.ActiveEditContextChanged += new Action<EditContext, EditContext>(ActiveEditContextChanged);
+            this.editContextManager.ActiveEditContextChanged += new Action<EditContext, EditContext>(ActiveEditContextChanged);
             this.dispatcher = dispatcher;
             this._Log = _Log;
         }
@@ -153,10 +153,10 @@ namespace DTMTZIDCHART.Ui.ViewModel.Commands
         {
             if (isDisposable)
             {
-                if (deviceUiHostViewModel != null)
+                if (editContextManager != null)
                 {
-                    deviceUiHostViewModel.ActiveEditContextChanged -= new Action<EditContext, EditContext>(ActiveEditContextChanged);
-                    deviceUiHostViewModel = null;
+                    editContextManager.ActiveEditContextChanged -= new Action<EditContext, EditContext>(ActiveEditContextChanged);
+                    editContextManager = null;
                 }
                 if (_activeEditContext != null)
                 {

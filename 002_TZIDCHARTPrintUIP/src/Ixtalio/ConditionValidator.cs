@@ -158,32 +158,31 @@ public class ConditionValidator
         _RootSyntax = (CompilationUnitSyntax)parsedSyntaxTree.GetRoot();
 
         // Get body of the expression to process the syntax
-        var cu = (CompilationUnitSyntax)RootSyntax;
-        NamespaceDeclarationSyntax usings = (NamespaceDeclarationSyntax)cu.Members[0];
-        var classes = (ClassDeclarationSyntax)usings.Members[0];
-        foreach (var item in classes.Members)
+        NamespaceDeclarationSyntax namespaceSyntax = (NamespaceDeclarationSyntax)_RootSyntax.Members[0];
+        var classSyntax = (ClassDeclarationSyntax)namespaceSyntax.Members[0];
+        foreach (var item in classSyntax.Members)
         {
             // This is a direct cast, so a member that is not a method throws instead of yielding
             // null; the null check below only covers a method with no body.
-            var methods = (MethodDeclarationSyntax)item;
-            if (methods == null)
+            var method = (MethodDeclarationSyntax)item;
+            if (method == null)
                 continue;
 
-            ParseStatementSyntax(methods.Body);
+            ParseStatementSyntax(method.Body);
         }
 
         // The compiled type replaces _Program only on success, so a failed compile returns null
         // here without running an earlier program.
         bool compiled = CompileMethod();
 
-        if (compiled == true)
+        if (compiled)
         {
             MethodInfo execMethod = _Program?.GetMethod("GetValue");
             if (execMethod == null)
             {
                 return null;
             }
-            if (execMethod?.Invoke(null, null) is object v)
+            if (execMethod.Invoke(null, null) is object v)
             {
                 return v;
             }
@@ -251,10 +250,9 @@ public class ConditionValidator
         {
             if (statement is LocalDeclarationStatementSyntax)
             {
-                var decleration_Syntax = statement as LocalDeclarationStatementSyntax;
-                foreach (var variable in decleration_Syntax.Declaration.Variables)
+                var declarationSyntax = statement as LocalDeclarationStatementSyntax;
+                foreach (var variable in declarationSyntax.Declaration.Variables)
                 {
-                    var initializer = variable.Identifier;
                     if (variable.Initializer != null)
                     {
                         if (variable.Initializer.Value != null)
@@ -284,14 +282,10 @@ public class ConditionValidator
             else if (statement is ForStatementSyntax)
             {
                 var forSyntax = statement as ForStatementSyntax;
-                if (forSyntax.Declaration != null)
-                {
-                }
                 if (forSyntax.Condition != null)
                 {
                     GetExpressionSyntax(forSyntax.Condition);
                 }
-                var inc = forSyntax.Incrementors;
                 IncrementorsParse(forSyntax.Incrementors);
                 if (forSyntax.Statement != null)
                 {
@@ -340,12 +334,11 @@ public class ConditionValidator
             }
             else if (statement is EmptyStatementSyntax)
             {
-                var emptyStatement = statement as EmptyStatementSyntax;
             }
             else if (statement is ForEachStatementSyntax)
             {
-                var emptyStatement = statement as ForEachStatementSyntax;
-                GetExpressionSyntax(emptyStatement.Expression);
+                var forEachSyntax = statement as ForEachStatementSyntax;
+                GetExpressionSyntax(forEachSyntax.Expression);
             }
             else
             {
@@ -362,27 +355,24 @@ public class ConditionValidator
     {
         if (exprSyntax is IdentifierNameSyntax)
         {
-            var ins = exprSyntax as IdentifierNameSyntax;
         }
         else if (exprSyntax is LiteralExpressionSyntax)
         {
-            var lit = exprSyntax as LiteralExpressionSyntax;
         }
         else if (exprSyntax is BinaryExpressionSyntax)
         {
-            var binary_syntax = exprSyntax as BinaryExpressionSyntax;
-            GetExpressionSyntax(binary_syntax.Left);
-            GetExpressionSyntax(binary_syntax.Right);
+            var binarySyntax = exprSyntax as BinaryExpressionSyntax;
+            GetExpressionSyntax(binarySyntax.Left);
+            GetExpressionSyntax(binarySyntax.Right);
         }
         else if (exprSyntax is AssignmentExpressionSyntax)
         {
-            var invo = exprSyntax as AssignmentExpressionSyntax;
-            GetExpressionSyntax(invo.Left);
-            GetExpressionSyntax(invo.Right);
+            var assignmentSyntax = exprSyntax as AssignmentExpressionSyntax;
+            GetExpressionSyntax(assignmentSyntax.Left);
+            GetExpressionSyntax(assignmentSyntax.Right);
         }
         else if (exprSyntax is InvocationExpressionSyntax)
         {
-            var invo = exprSyntax as InvocationExpressionSyntax;
         }
         else if (exprSyntax is MemberAccessExpressionSyntax)
         {
@@ -401,7 +391,6 @@ public class ConditionValidator
         }
         else if (exprSyntax is PredefinedTypeSyntax)
         {
-            var pre = exprSyntax as PredefinedTypeSyntax;
         }
         else if (exprSyntax is PrefixUnaryExpressionSyntax)
         {
@@ -410,12 +399,11 @@ public class ConditionValidator
         }
         else if (exprSyntax is ObjectCreationExpressionSyntax)
         {
-            var objectSyntax = exprSyntax as ObjectCreationExpressionSyntax;
         }
         else if (exprSyntax is InitializerExpressionSyntax)
         {
-            var objectSyntax = exprSyntax as InitializerExpressionSyntax;
-            foreach (var exp in objectSyntax.Expressions)
+            var initializerSyntax = exprSyntax as InitializerExpressionSyntax;
+            foreach (var exp in initializerSyntax.Expressions)
             {
                 GetExpressionSyntax(exp);
             }
@@ -432,13 +420,13 @@ public class ConditionValidator
         }
         else if (exprSyntax is ArrayCreationExpressionSyntax)
         {
-            var imp = exprSyntax as ArrayCreationExpressionSyntax;
-            GetExpressionSyntax(imp.Initializer);
+            var arrayCreationSyntax = exprSyntax as ArrayCreationExpressionSyntax;
+            GetExpressionSyntax(arrayCreationSyntax.Initializer);
         }
         else if (exprSyntax is ConditionalExpressionSyntax)
         {
-            var imp = exprSyntax as ConditionalExpressionSyntax;
-            GetExpressionSyntax(imp.Condition);
+            var conditionalSyntax = exprSyntax as ConditionalExpressionSyntax;
+            GetExpressionSyntax(conditionalSyntax.Condition);
         }
         else
         {

@@ -13,12 +13,12 @@ namespace TZIDC_HART_PrintUIP
     /// <summary>
     /// Loads DeviceRegistry.xml from the package folder, picks the DeviceType whose name matches,
     /// and creates the online IDataSource for a channel. Initialize must be called before
-    /// EnableCommunication, because that method uses _Log and _TypeLoder.
+    /// EnableCommunication, because that method uses _Log and _TypeLoader.
     /// </summary>
     public class Communication
     {
         private ILogger _Log = null;
-        private TypeLoader _TypeLoder = null;
+        private TypeLoader _TypeLoader = null;
         private DeviceType _DeviceType = null;
         private DeviceTypes _DeviceTypes = null;
         private IDataSource _OnlineDataSource = null;
@@ -35,11 +35,11 @@ namespace TZIDC_HART_PrintUIP
         /// <param name="packageInfo">package Info.</param>
         /// <param name="deviceTypeName">device type name.</param>
         /// <param name="log">logger.</param>
-        /// <param name="typeloder">typeloder</param>
-        public void Initialize(AssemblyPackageInformation packageInfo, string deviceTypeName, ILogger log, TypeLoader typeloder)
+        /// <param name="typeLoader">typeLoader</param>
+        public void Initialize(AssemblyPackageInformation packageInfo, string deviceTypeName, ILogger log, TypeLoader typeLoader)
         {
             _Log = log;
-            _TypeLoder = typeloder;
+            _TypeLoader = typeLoader;
             _PackageInformation = packageInfo;
 
             //Prepare device registry path
@@ -53,8 +53,8 @@ namespace TZIDC_HART_PrintUIP
                 return;
             }
 
-            //Serialize DeviceRegistry file to _DeviceTypes variable
-            Serialize(registryPath);
+            //Deserialize DeviceRegistry file to _DeviceTypes variable
+            Deserialize(registryPath);
 
             //Retrive DeviceType for particular Device
             if (_DeviceTypes.DeviceType.Count != 0)
@@ -98,7 +98,7 @@ namespace TZIDC_HART_PrintUIP
             }
 
             //Get datasource Type
-            Type datasourceType = _TypeLoder.LoadType(onlineDataSource.Type);
+            Type datasourceType = _TypeLoader.LoadType(onlineDataSource.Type);
 
             if (datasourceType == null)
             {
@@ -135,15 +135,14 @@ namespace TZIDC_HART_PrintUIP
         }
 
         /// <summary>
-        /// Despite its name, this reads the registry file and deserializes it into _DeviceTypes.
+        /// Reads the registry file and deserializes it into _DeviceTypes.
         /// </summary>
-        public void Serialize(string path)
+        public void Deserialize(string path)
         {
             XmlSerializer deviceSerializer = new XmlSerializer(typeof(DeviceTypes));
-            using StreamReader streamReader = new StreamReader(System.IO.Path.Combine(path));
+            using StreamReader streamReader = new StreamReader(path);
 
             _DeviceTypes = (DeviceTypes)deviceSerializer.Deserialize(streamReader);
-            streamReader.Close();
         }
     }
 }

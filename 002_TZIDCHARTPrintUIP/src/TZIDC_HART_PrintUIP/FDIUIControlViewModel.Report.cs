@@ -47,10 +47,10 @@ namespace TZIDC_HART_PrintUIP
 /// Get Device Value
 /// </summary>
 /// <param name="parameterDetail"></param>
-/// <param name="responce"></param>
+/// <param name="response"></param>
 /// <param name="parameterUnit"></param>
 /// <returns></returns>
-private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult responce, string parameterUnit)
+private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult response, string parameterUnit)
         {
             // Values without a display format are shown as enum labels, bit labels, value with
             // unit, dates or raw text. Values with one are rounded and padded by GetDisplayFormat.
@@ -67,7 +67,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                             {
                                 // Enum values are matched by their text. If several items match,
                                 // the last one's label wins.
-                                if(item.Value.ToString()==responce.Value.Value.ToString())
+                                if(item.Value.ToString()==response.Value.Value.ToString())
                                 { 
                                     if (parameterDetail.Unit != null)
                                         parameterDetail.Value = item.Label + "  " + parameterDetail.Unit;
@@ -96,9 +96,9 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                                     UpdateLoggerInfo(DeviceModel.ResourceProvider.GetString("res_bitItemnull"));
                                     return String.Empty;
                                 }
-                                int itemmvalue = int.Parse(item.Value.ToString());
-                                int resvalue = int.Parse(responce.Value.Value.ToString());
-                                int tempvalue = resvalue & itemmvalue;
+                                int itemValue = int.Parse(item.Value.ToString());
+                                int resvalue = int.Parse(response.Value.Value.ToString());
+                                int tempvalue = resvalue & itemValue;
 
                                 // An item is shown only when all of its bits are set in the device
                                 // value, e.g. value 6 with item 4 gives 6 & 4 = 4 and is shown,
@@ -113,7 +113,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                             }
                             // No matching bit gives "NA". Otherwise each separator comma, and any
                             // comma inside a label, becomes a line break.
-                            if (value == null || string.IsNullOrEmpty(value))
+                            if (string.IsNullOrEmpty(value))
                             {
                                 parameterDetail.Value = "NA";
                             }
@@ -136,14 +136,14 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                         parameterDetail.Unit = (!string.IsNullOrEmpty(unitval)) ? unitval : parameterDetail.Unit;
 
                         // Two spaces separate the value from its unit.
-                        parameterDetail.Value = responce?.Value?.Value + "  " + parameterDetail.Unit;
+                        parameterDetail.Value = response?.Value?.Value + "  " + parameterDetail.Unit;
                     }
                     else
                     {
-                        if (responce.Value.DataType.ToString() == "DateTime")
+                        if (response.Value.DataType.ToString() == "DateTime")
                         {
 
-                            var value = responce.Value.Value.ToString();
+                            var value = response.Value.Value.ToString();
 
                             DateTime temp = DateTime.Parse(value);
 
@@ -153,7 +153,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                         }
                         else
                         {
-                            parameterDetail.Value = responce.Value.Value.ToString();
+                            parameterDetail.Value = response.Value.Value.ToString();
                         }
                     }
                 }
@@ -167,10 +167,10 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
 
                     parameterDetail.Unit = (!string.IsNullOrEmpty(unitval)) ? unitval : parameterDetail.Unit;
 
-                    parameterDetail.Value = GetDisplayFormat(responce?.Value?.Value.ToString(), parameterDetail.DisplayFormat) + "  " + parameterDetail.Unit;
+                    parameterDetail.Value = GetDisplayFormat(response?.Value?.Value.ToString(), parameterDetail.DisplayFormat) + "  " + parameterDetail.Unit;
                 }
                 else
-                    parameterDetail.Value = GetDisplayFormat(responce.Value.Value.ToString(), parameterDetail.DisplayFormat);
+                    parameterDetail.Value = GetDisplayFormat(response.Value.Value.ToString(), parameterDetail.DisplayFormat);
             }
 
             return parameterDetail.Value; 
@@ -207,37 +207,34 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
 
                         // Index of the group just added. PrintParameters for this group are
                         // reached through it below.
-                        if (!int.TryParse(ParameterGroups.IndexOf(ParameterGroups.Where(X => X.Header == groupHeader.Value).FirstOrDefault()).ToString(), out localIndex))
-                        {
-                            Log.Error("FDIUIControlViewModel :: UpdateCollection : Fail to Convert index", LogType.FileOnly);
-                        }
+                        localIndex = ParameterGroups.IndexOf(ParameterGroups.Where(X => X.Header == groupHeader.Value).FirstOrDefault());
 
                         ParameterGroups[localIndex].PrintParameters = new ObservableCollection<PrintParameter>();
                     });
 
-                    foreach (VariableDefinition responce in VariableDefinationCollection)
+                    foreach (VariableDefinition variableDefinition in VariableDefinitionCollection)
                     {
-                        if (CheckVisible(responce.Name))
+                        if (CheckVisible(variableDefinition.Name))
                         {
                             continue;
                         }
 
                         // With no match this is a default KeyValuePair whose Value is null, so the
                         // header check below fails and the parameter is skipped.
-                        var tempres = GroupItemCollection.Where(x => (x.Key.Name == responce.Name && x.Value == groupHeader.Value)).FirstOrDefault();
+                        var tempres = GroupItemCollection.Where(x => (x.Key.Name == variableDefinition.Name && x.Value == groupHeader.Value)).FirstOrDefault();
 
                         if (groupHeader.Value == tempres.Value)
                         {
-                            var parameterDetail = VariableDefinationCollection.Where(x => x.Name == responce.Name).FirstOrDefault();
+                            var parameterDetail = VariableDefinitionCollection.Where(x => x.Name == variableDefinition.Name).FirstOrDefault();
                             if (parameterDetail == null)
                             {
-                                Log.Error("FDIUIControlViewModel :: UpdateCollection : " + responce.Name + " is null", LogType.FileOnly);
+                                Log.Error("FDIUIControlViewModel :: UpdateCollection : " + variableDefinition.Name + " is null", LogType.FileOnly);
                                 continue;
                             }
-                            var tabSift = GetLeftSift(groupHeader.Value);
+                            var tabShift = GetLeftShift(groupHeader.Value);
                             // The stored name includes the indent, so duplicates are detected per
                             // indented label within the group.
-                            var printParam = ParameterGroups[localIndex].PrintParameters.Where(x => x.Name == (tabSift + parameterDetail.Label)).FirstOrDefault();
+                            var printParam = ParameterGroups[localIndex].PrintParameters.Where(x => x.Name == (tabShift + parameterDetail.Label)).FirstOrDefault();
 
                             if (printParam == null)
                             {
@@ -245,7 +242,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                                 {
                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter()
                                 {
-                                    Name = tabSift + parameterDetail.Label,
+                                    Name = tabShift + parameterDetail.Label,
                                     Value = DeviceModel.ResourceProvider.GetString("res_valuenotLoaded")
                                 });
                                 });
@@ -255,7 +252,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                             prcount++;
                             // Integer percentage of all definitions, counting only the visible,
                             // grouped ones reported so far, e.g. 3 of 40 gives 7.
-                            progressreport.PercentageComplete = (prcount * 100) / VariableDefinationCollection.Count;
+                            progressreport.PercentageComplete = (prcount * 100) / VariableDefinitionCollection.Count;
                             progressModel.Report(progressreport);
                         }
                     }
@@ -286,34 +283,31 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
 
                         ParameterGroups.Add(new ParameterGroup() { Header = groupHeader.Value, Group = res});
 
-                        if (!int.TryParse(ParameterGroups.IndexOf(ParameterGroups.Where(X => X.Header == groupHeader.Value).FirstOrDefault()).ToString(), out localIndex))
-                        {
-                            Log.Error("FDIUIControlViewModel :: UpdateCollection : Fail to Convert index", LogType.FileOnly);
-                        }
+                        localIndex = ParameterGroups.IndexOf(ParameterGroups.Where(X => X.Header == groupHeader.Value).FirstOrDefault());
 
                         ParameterGroups[localIndex].PrintParameters = new ObservableCollection<PrintParameter>();
                     });
 
-                    foreach (VariableDefinition responce in VariableDefinationCollection)
+                    foreach (VariableDefinition variableDefinition in VariableDefinitionCollection)
                     {
-                        if (CheckVisible(responce.Name))
+                        if (CheckVisible(variableDefinition.Name))
                         {
                             continue;
                         }
 
-                        var tempres = GroupItemCollection.Where(x => (x.Key.Name == responce.Name 
+                        var tempres = GroupItemCollection.Where(x => (x.Key.Name == variableDefinition.Name 
                                                                     && x.Value == groupHeader.Value)).FirstOrDefault();
 
                         if (groupHeader.Value == tempres.Value)
                         {
-                            var parameterDetail = VariableDefinationCollection.Where(x => x.Name == responce.Name).FirstOrDefault();
+                            var parameterDetail = VariableDefinitionCollection.Where(x => x.Name == variableDefinition.Name).FirstOrDefault();
                             if (parameterDetail == null)
                             {
-                                Log.Error("FDIUIControlViewModel :: UpdateCollection : " + responce.Name + " is null", LogType.FileOnly);
+                                Log.Error("FDIUIControlViewModel :: UpdateCollection : " + variableDefinition.Name + " is null", LogType.FileOnly);
                                 continue;
                             }
-                            var tabSift = GetLeftSift(groupHeader.Value);
-                            var printParam = ParameterGroups[localIndex].PrintParameters.Where(x => x.Name == (tabSift + parameterDetail.Label)).FirstOrDefault();
+                            var tabShift = GetLeftShift(groupHeader.Value);
+                            var printParam = ParameterGroups[localIndex].PrintParameters.Where(x => x.Name == (tabShift + parameterDetail.Label)).FirstOrDefault();
 
                             if (printParam == null)
                             {
@@ -321,7 +315,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                                 {
                                     ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter()
                                     {
-                                        Name = tabSift + parameterDetail.Label,
+                                        Name = tabShift + parameterDetail.Label,
                                         Value = DeviceModel.ResourceProvider.GetString("res_valuenotLoaded")
                                     });
                                 });
@@ -341,32 +335,32 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
 
             // ">" has no special meaning in a regex, so this splits on the literal character. An
             // empty header gives one element.
-            string[] CharacterCount = Regex.Split(value, ">");
+            string[] menuLevels = Regex.Split(value, ">");
 
-            switch (CharacterCount.Count())
+            switch (menuLevels.Count())
             {
                 case 3:
                     // Each menu level goes on its own line, indented three more spaces, e.g. "A >
                     // B > C" becomes "A " then "   B" then "      C". The first level is not
                     // trimmed.
-                    resValue = CharacterCount[0] + Environment.NewLine + "   " + CharacterCount[1].Trim() + Environment.NewLine + "      " + CharacterCount[2].Trim();
+                    resValue = menuLevels[0] + Environment.NewLine + "   " + menuLevels[1].Trim() + Environment.NewLine + "      " + menuLevels[2].Trim();
                     break;
                 case 2:
-                    resValue = CharacterCount[0] + Environment.NewLine + "   " + CharacterCount[1].Trim();
+                    resValue = menuLevels[0] + Environment.NewLine + "   " + menuLevels[1].Trim();
                     break;
                 case 1:
-                    resValue = CharacterCount[0];
+                    resValue = menuLevels[0];
                     break;
                 default:
                     // With more than three levels, the third and later levels are joined onto the
                     // third line with no separator.
-                    if (CharacterCount.Count() > 0)
+                    if (menuLevels.Count() > 0)
                     {
                         var lastValues = string.Empty;
-                        for (int i = 2; i < CharacterCount.Count(); i++)
-                            lastValues = lastValues + CharacterCount[i];
+                        for (int i = 2; i < menuLevels.Count(); i++)
+                            lastValues = lastValues + menuLevels[i];
 
-                        resValue = CharacterCount[0] + Environment.NewLine + "   " + CharacterCount[1].Trim() + Environment.NewLine + "      " + lastValues.Trim();
+                        resValue = menuLevels[0] + Environment.NewLine + "   " + menuLevels[1].Trim() + Environment.NewLine + "      " + lastValues.Trim();
                     }
                     break;
             }
@@ -378,24 +372,24 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
         /// Indent for parameter labels by menu depth: 2, 5 or 8 spaces for one, two or three
         /// levels, and none for deeper headers.
         /// </summary>
-        private string GetLeftSift(string value)
+        private string GetLeftShift(string value)
         {
-            string resLeftSift = string.Empty;
-            string[] CharacterCount = Regex.Split(value, ">");
-            switch (CharacterCount.Count())
+            string resLeftShift = string.Empty;
+            string[] menuLevels = Regex.Split(value, ">");
+            switch (menuLevels.Count())
             {
                 case 3:
-                    resLeftSift = "        ";
+                    resLeftShift = "        ";
                     break;
                 case 2:
-                    resLeftSift = "     ";
+                    resLeftShift = "     ";
                     break;
                 case 1:
-                    resLeftSift = "  ";
+                    resLeftShift = "  ";
                     break;
             }
 
-            return resLeftSift;
+            return resLeftShift;
         }
 
         /// <summary>
@@ -461,8 +455,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
         }
         private string GetDisplayFormat(string value, string formatType)
         {
-            var culture = CultureInfo.InstalledUICulture;
-            culture = CultureInfo.CurrentUICulture;
+            var culture = CultureInfo.CurrentUICulture;
 
             string returnValue = string.Empty;
 
@@ -482,23 +475,23 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
             string type = allString[0];
             string precision = allString[1];
             precision = precision.TrimEnd('f', 'F');
-            int _precision = -1;
+            int precisionDigits = -1;
 
-            if (!int.TryParse(precision.ToString(), out _precision))
+            if (!int.TryParse(precision, out precisionDigits))
             {
                 Log.Error("FDIUIControlViewModel :: GetDisplayFormat : Fail to Convert precision", LogType.FileOnly);
             }
-            double _value = 0.0;
+            double numericValue = 0.0;
             // Parsed with the current culture. A value that fails to parse is logged and formatted
             // as 0.
-            if (!double.TryParse(value.ToString(), out _value))
+            if (!double.TryParse(value, out numericValue))
             {
                 Log.Error("FDIUIControlViewModel :: GetDisplayFormat : Fail to Convert value", LogType.FileOnly);
             }
 
             // Rounds half to even, e.g. 0.125 at precision 2 gives 0.12. A null
             // DefaultThreadCurrentUICulture makes ToString use the current culture.
-            returnValue = Math.Round(_value, _precision, MidpointRounding.ToEven).ToString(CultureInfo.DefaultThreadCurrentUICulture);
+            returnValue = Math.Round(numericValue, precisionDigits, MidpointRounding.ToEven).ToString(CultureInfo.DefaultThreadCurrentUICulture);
 
             // Pads the fraction with zeros up to the precision, e.g. "1.5" with ".3f" gives
             // "1.500".
@@ -506,27 +499,27 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
             {
                 string[] doublevalue = returnValue.Split('.');
                 int count = doublevalue[1].Length;
-                string result = doublevalue[1].ToString();
-                if (count != _precision)
+                string result = doublevalue[1];
+                if (count != precisionDigits)
                 {
-                    int changeindex = _precision - count;
+                    int changeindex = precisionDigits - count;
                     for (int i = 0; i < changeindex; i++)
                     {
                         result = result + "0";
                     }
                 }
-                returnValue = doublevalue[0].ToString() + "." + result;
+                returnValue = doublevalue[0] + "." + result;
             }
 
             else if (returnValue.Contains(","))
             {
                 string[] doublevalue = returnValue.Split(',');
                 int count = doublevalue[1].Length;
-                string result = doublevalue[1].ToString(CultureInfo.DefaultThreadCurrentUICulture);
+                string result = doublevalue[1];
 
-                if (count != _precision)
+                if (count != precisionDigits)
                 {
-                    int changeindex = _precision - count;
+                    int changeindex = precisionDigits - count;
                     for (int i = 0; i < changeindex; i++)
                     {
                         result = result + "0";
@@ -535,15 +528,15 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                 // A comma-formatted number keeps the comma only under a German UI culture.
                 // Otherwise the comma is replaced by a dot.
                 if (culture.ToString() == "de-DE" || culture.ToString() == "de")
-                    returnValue = doublevalue[0].ToString(CultureInfo.DefaultThreadCurrentUICulture) + "," + result;
+                    returnValue = doublevalue[0] + "," + result;
                 else
-                    returnValue = doublevalue[0].ToString(CultureInfo.DefaultThreadCurrentUICulture) + "." + result;
+                    returnValue = doublevalue[0] + "." + result;
             }
             else
             {
                 // A whole number gets a separator and precision zeros, e.g. 2 with ".3f" gives
                 // "2.000", or "2,000" under German.
-                if ((formatType.Contains(".")) && (_precision > 0))
+                if ((formatType.Contains(".")) && (precisionDigits > 0))
                 {
                     if (culture.ToString() == "de-DE" || culture.ToString() == "de")
                         returnValue = returnValue + ",";
@@ -551,7 +544,7 @@ private string GetDeviceValue(VariableDefinition parameterDetail, ReadResult res
                         returnValue = returnValue + ".";
                 }
 
-                for (int i = 0; i < _precision; i++)
+                for (int i = 0; i < precisionDigits; i++)
                 {
                     returnValue = returnValue + "0";
                 }

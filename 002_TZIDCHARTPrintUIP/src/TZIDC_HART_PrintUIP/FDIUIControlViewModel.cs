@@ -60,7 +60,7 @@ namespace TZIDC_HART_PrintUIP
                 _PrintLayout = (PrintLayout)new XmlSerializer(typeof(PrintLayout)).Deserialize(layoutStream);
             }
             ItemCollection = _PrintLayout.ItemCollection;
-            VariableDefinationCollection = _PrintLayout.Variables;
+            VariableDefinitionCollection = _PrintLayout.Variables;
             EnumItemCollection = _PrintLayout.Enumerations.ToDictionary(table => table.Name, table => table.Items);
             BitItemCollection = _PrintLayout.BitEnumerations.ToDictionary(table => table.Name, table => table.Items);
             CommandResponseDictionary = _PrintLayout.Responses.ToDictionary(response => response.Id, response => response.Text);
@@ -92,7 +92,7 @@ namespace TZIDC_HART_PrintUIP
         public Dictionary<Param, string> GroupItemCollection { get; } = new Dictionary<Param, string>();
 
         public UamItemCollection ItemCollection { get; }
-        public List<VariableDefinition> VariableDefinationCollection { get; }
+        public List<VariableDefinition> VariableDefinitionCollection { get; }
         public Dictionary<string, List<EnumerationItem>> EnumItemCollection { get; }
         public Dictionary<string, List<BitEnumerationItem>> BitItemCollection { get; }
 
@@ -293,11 +293,8 @@ namespace TZIDC_HART_PrintUIP
                             ParameterGroups.Add(new ParameterGroup() { Header = groupHeader.Value, Group = groupmenuname });
                             // The position of the group just added becomes localIndex, which every
                             // row of this group is written to.
-                            if (!int.TryParse(ParameterGroups.IndexOf(ParameterGroups.Where((X) =>
-                                X.Header == groupHeader.Value).FirstOrDefault()).ToString(), out localIndex))
-                            {
-                                Log.Error("FDIUIControlViewModel :: UpdateReadParameter : Fail to Convert index", LogType.DeveloperTask);
-                            }
+                            localIndex = ParameterGroups.IndexOf(ParameterGroups.Where((X) =>
+                                X.Header == groupHeader.Value).FirstOrDefault());
                             // Each group starts with its own empty row list before any of its
                             // parameters are handled.
                             ParameterGroups[localIndex].PrintParameters = new ObservableCollection<PrintParameter>();
@@ -308,9 +305,7 @@ namespace TZIDC_HART_PrintUIP
                         // fourth octet is handled, so octets 1 to 3 of an address must come before
                         // octet 4 in readParameterList.
                         string ip1 = string.Empty, ip2 = string.Empty, ip3 = string.Empty, ip4 = string.Empty;
-                        string stMaxst = string.Empty;
-                        int multibyte = 4;
-                        int hexavalue = 16;
+                        string coefficientText = string.Empty;
                         // 100 serves as the factor in the setpoint percentage and as the divisor
                         // for values held in hundredths of a percent.
                         int percentage = 100;
@@ -321,33 +316,33 @@ namespace TZIDC_HART_PrintUIP
                         CultureInfo ci = CultureInfo.InstalledUICulture;
                         // Every read result is compared against the current header, so the whole
                         // list is scanned once per group.
-                        foreach (ReadResult responce in readParameterList)
+                        foreach (ReadResult response in readParameterList)
                         {
                             // The match uses both parameter name and header, so a parameter placed
                             // under several headers prints in each group. When nothing matches,
                             // the default pair has a null header, which does not equal a non-null
                             // group header, and the response is skipped.
-                            KeyValuePair<Param, string> grpDetail = GroupItemCollection.Where(x => x.Key.Name == responce.Name && x.Value == groupHeader.Value).FirstOrDefault();
+                            KeyValuePair<Param, string> grpDetail = GroupItemCollection.Where(x => x.Key.Name == response.Name && x.Value == groupHeader.Value).FirstOrDefault();
                             if (groupHeader.Value == grpDetail.Value)
                             {
                                 // A response with no matching variable definition is logged and
                                 // left out of the report.
-                                VariableDefinition parameterDetail = VariableDefinationCollection.Where((x) => x.Name == responce.Name).FirstOrDefault();
+                                VariableDefinition parameterDetail = VariableDefinitionCollection.Where((x) => x.Name == response.Name).FirstOrDefault();
                                 if (parameterDetail == null)
                                 {
-                                    Log.Error("FDIUIControlViewModel :: LoadParametersFromDevice : " + responce.Name + " is null", LogType.DeveloperTask);
+                                    Log.Error("FDIUIControlViewModel :: LoadParametersFromDevice : " + response.Name + " is null", LogType.DeveloperTask);
                                     continue;
                                 }
                                 // Only a response with status OK and a non-null value replaces the
                                 // stored value. After any other response the definition keeps the
                                 // value it already had, and unless CheckVisible says otherwise
                                 // that older value is what gets printed below.
-                                if (responce.Value != null && responce.StatusCode == StatusCode.OK)
+                                if (response.Value != null && response.StatusCode == StatusCode.OK)
                                 {
                                     // GetDeviceValue turns the raw response into text using the
                                     // unit from the group entry. Every conversion below works on
                                     // this text, except the date.
-                                    parameterDetail.Value = GetDeviceValue(parameterDetail, responce, grpDetail.Key.Unit);
+                                    parameterDetail.Value = GetDeviceValue(parameterDetail, response, grpDetail.Key.Unit);
                                     // A successful read counts the connection as present.
                                     communication = true;
                                 }
@@ -355,12 +350,12 @@ namespace TZIDC_HART_PrintUIP
                                 {
                                     // When CheckVisible returns true for a failed parameter, it is
                                     // neither logged nor printed.
-                                    if (CheckVisible(responce.Name))
+                                    if (CheckVisible(response.Name))
                                         continue;
                                     // Only a failure without diagnostic info marks the connection
                                     // as lost. The flag is cleared here in the loop, so the check
                                     // after this response sees it.
-                                    if (responce.DiagnosticInfo == null)
+                                    if (response.DiagnosticInfo == null)
                                         communication = false;
                                     // BeginInvoke queues the failure logging at Send priority and
                                     // returns without waiting, so the loop goes on before the
@@ -370,17 +365,17 @@ namespace TZIDC_HART_PrintUIP
                                            // With diagnostic info the failure is logged with the
                                            // device's response text. Without it, the generic text
                                            // is logged and the connection counts as lost.
-                                           if (responce?.DiagnosticInfo != null)
+                                           if (response?.DiagnosticInfo != null)
                                            {
                                                // The response text is looked up by the symbolic id
                                                // of the diagnostic info.
-                                               string localResponceCode = CommandResponseDictionary[responce?.DiagnosticInfo.SymbolicId.ToString()];
+                                               string localResponseCode = CommandResponseDictionary[response?.DiagnosticInfo.SymbolicId.ToString()];
                                                // A null entry in the response table logs the
                                                // generic undefined-response text instead of a
                                                // labelled line.
-                                               if (localResponceCode == null)
+                                               if (localResponseCode == null)
                                                {
-                                                   UpdateLoggerInfo(responce.Name + " - " + DeviceModel.ResourceProvider.GetString("res_responseUndefined"));
+                                                   UpdateLoggerInfo(response.Name + " - " + DeviceModel.ResourceProvider.GetString("res_responseUndefined"));
                                                    _Parameterfailedtooperate = false;
                                                }
                                                else
@@ -388,24 +383,24 @@ namespace TZIDC_HART_PrintUIP
                                                    // The logged line names header, label and internal
                                                    // name in the form header>label(name) - text.
                                                    string shortlabel = grpDetail.Value + ">" + parameterDetail.Label + "(" + parameterDetail.Name + ")";
-                                                   UpdateLoggerInfo(shortlabel + " - " + localResponceCode);
+                                                   UpdateLoggerInfo(shortlabel + " - " + localResponseCode);
                                                    _Parameterfailedtooperate = false;
                                                }
                                            }
                                            else
                                            {
-                                               UpdateLoggerInfo(responce.Name + " - " + DeviceModel.ResourceProvider.GetString("res_responseUndefined"));
+                                               UpdateLoggerInfo(response.Name + " - " + DeviceModel.ResourceProvider.GetString("res_responseUndefined"));
                                                _Parameterfailedtooperate = false;
                                            }
                                        }));
                                 }
                                 // The same rule applies to successful reads: a parameter for which
                                 // CheckVisible returns true gets no row.
-                                if (CheckVisible(responce.Name))
+                                if (CheckVisible(response.Name))
                                     continue;
                                 // The group's indent prefix is part of every row name, so the
                                 // duplicate check compares prefixed labels.
-                                string leftspace = GetLeftSift(groupHeader.Value);
+                                string leftspace = GetLeftShift(groupHeader.Value);
                                 // A row whose prefixed label is already in the group is not added
                                 // again, so a parameter listed twice under one header prints once.
                                 // In groups whose header contains "Internet Layer" this lookup
@@ -431,8 +426,7 @@ namespace TZIDC_HART_PrintUIP
                                             // not the value read from the device.
                                             if (parameterDetail.Name == "manufacturer_id")
                                             {
-                                                string localVariable = "DRAVEVIO";
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = localVariable });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = "DRAVEVIO" });
                                             }
                                             else if (parameterDetail.Name == "PhysicalBlockFEB_firstSensorCalDate_Year" ||
                                                 parameterDetail.Name == "PhysicalBlockFEB_firstTransmCalDate_Year")
@@ -442,7 +436,7 @@ namespace TZIDC_HART_PrintUIP
                                                 // must be plain integer text, because
                                                 // Convert.ToInt32 rejects text such as "124.0".
                                                 string labelname = DeviceModel.ResourceProvider.GetString("res_FrstCalYear");
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + labelname, Value = (Convert.ToInt32(parameterDetail.Value) + 1900).ToString() ?? "" });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + labelname, Value = (Convert.ToInt32(parameterDetail.Value) + 1900).ToString() });
                                             }
                                             else if (parameterDetail.Name == "PhysicalBlockFEB_sensorCalDate_Year" ||
                                                 parameterDetail.Name == "PhysicalBlockFEB_transmCalDate_Year")
@@ -451,7 +445,7 @@ namespace TZIDC_HART_PrintUIP
                                                 // Sensor and transmitter dates print under one
                                                 // shared resource label.
                                                 string labelname = DeviceModel.ResourceProvider.GetString("res_LastCalyear");
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + labelname, Value = (Convert.ToInt32(parameterDetail.Value) + 1900).ToString() ?? "" });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + labelname, Value = (Convert.ToInt32(parameterDetail.Value) + 1900).ToString() });
                                             }
                                             else if (parameterDetail.Name == "PhysicalBlockFEB_firstSensorCalDate_Month" ||
                                                 parameterDetail.Name == "PhysicalBlockFEB_firstTransmCalDate_Month")
@@ -633,8 +627,7 @@ namespace TZIDC_HART_PrintUIP
                                                 // and is the label compared by the duplicate check
                                                 // and by the Device Type and Tag checks after the
                                                 // row is added.
-                                                string labelname = "Output Value";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Output Value";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "device_type")
@@ -642,52 +635,44 @@ namespace TZIDC_HART_PrintUIP
                                                 // Setting the label to "Device Type" here is what
                                                 // the DeviceTransmTypeData check after the row
                                                 // matches on.
-                                                string labelname = "Device Type";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Device Type";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "device_id")
                                             {
-                                                string labelname = "HART serial number";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "HART serial number";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "transmitter_revision")
                                             {
-                                                string labelname = "Device Revision Level";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Device Revision Level";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "universal_revision")
                                             {
-                                                string labelname = "HART revision";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "HART revision";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "descriptor")
                                             {
-                                                string labelname = "Description";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Description";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "message")
                                             {
-                                                string labelname = "Message";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Message";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "final_assembly_number")
                                             {
-                                                string labelname = "Final assembly no";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Final assembly no";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "tag")
                                             {
                                                 // Setting the label to "Tag" here is what the
                                                 // DeviceTagData check after the row matches on.
-                                                string labelname = "Tag";
-                                                parameterDetail.Label = labelname;
+                                                parameterDetail.Label = "Tag";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "DigitalOutput_DO1_PulseWidth_MAX_UIP")
@@ -696,62 +681,52 @@ namespace TZIDC_HART_PrintUIP
                                                 // print under the short labels Max, Min and "Pulses
                                                 // per Unit" in place of the definition label. The
                                                 // new label is stored in the shared definition.
-                                                string localVariable = "Max";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Max";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "DigitalOutput_DO1_PulseWidth_MIN_UIP")
                                             {
-                                                string localVariable = "Min";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Min";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "DigitalOutput_DO1_PulseFactor_Volume_UIP")
                                             {
-                                                string localVariable = "Pulses per Unit";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Pulses per Unit";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "DigitalOutput_DO1_PulseFactor_UIP")
                                             {
-                                                string localVariable = "Pulses per Unit";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Pulses per Unit";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_MassFlowValuesRangeInUserUnit_max_PC_UIP")
                                             {
-                                                string localVariable = "Max";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Max";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_MassFlowValuesRangeInUserUnit_min_PC_UIP")
                                             {
-                                                string localVariable = "Min";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Min";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_VolFlowValuesRangeInUserUnit_max_UIP")
                                             {
-                                                string localVariable = "Max";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Max";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_VolFlowValuesRangeInUserUnit_min_UIP")
                                             {
-                                                string localVariable = "Min";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Min";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_VolFlowValuesRangeInUserUnit_max_PC_UIP")
                                             {
-                                                string localVariable = "Max";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Max";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "FrontendCalcs_VolFlowValuesRangeInUserUnit_min_PC_UIP")
                                             {
-                                                string localVariable = "Min";
-                                                parameterDetail.Label = localVariable;
+                                                parameterDetail.Label = "Min";
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
                                             else if (parameterDetail.Name == "CurrentIn_value")
@@ -822,7 +797,6 @@ namespace TZIDC_HART_PrintUIP
                                                 int firstbyte = (buff & 0x00ff);
                                                 int secondbyte = (buff & 0xff00);
                                                 int combination = (firstbyte << 8 | secondbyte >> 8);
-                                                int value = combination;
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "TV value, up", Value = combination.ToString() + " ms" });
                                             }
                                             else if (parameterDetail.Name == "TzidcMapper_pidParTVdownU16toFlt_HrtCmd")
@@ -834,7 +808,6 @@ namespace TZIDC_HART_PrintUIP
                                                 int firstbyte = (buff & 0x00ff);
                                                 int secondbyte = (buff & 0xff00);
                                                 int combination = ((firstbyte << 8) | (secondbyte >> 8));
-                                                int value = combination;
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "TV value, down", Value = combination.ToString() + " ms" });
                                             }
                                             else if (parameterDetail.Name == "TzidcMapper_pidParToleranceBandU16toFlt_HrtCmd_UIP")
@@ -897,8 +870,7 @@ namespace TZIDC_HART_PrintUIP
                                                 string[] str1 = parameterDetail.Value.Split(new char[] { ' ', '\t' });
                                                 ulong buff = Convert.ToUInt64(str1[0]);
                                                 ulong value = ((buff & 0x000000ff) << 24 | (buff & 0x0000ff00) << 8 | (buff & 0x00ff0000) >> 8 | (buff & 0xff000000) >> 24);
-                                                ulong swapvalue = value;
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Movement counter", Value = swapvalue.ToString() });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Movement counter", Value = value.ToString() });
                                             }
                                             else if (parameterDetail.Name == "ValveDiagnosis_valveCycleCounterLimit_HrtCmd")
                                             {
@@ -907,8 +879,7 @@ namespace TZIDC_HART_PrintUIP
                                                 string[] str1 = parameterDetail.Value.Split(new char[] { ' ', '\t' });
                                                 ulong buff = Convert.ToUInt64(str1[0]);
                                                 ulong value = ((buff & 0x000000ff) << 24 | (buff & 0x0000ff00) << 8 | (buff & 0x00ff0000) >> 8 | (buff & 0xff000000) >> 24);
-                                                ulong swapvalue = value;
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Movement counter limit", Value = swapvalue.ToString() });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Movement counter limit", Value = value.ToString() });
                                             }
                                             else if (parameterDetail.Name == "ValveDiagnosis_valveTravelCounter_HrtCmd")
                                             {
@@ -917,8 +888,7 @@ namespace TZIDC_HART_PrintUIP
                                                 string[] str1 = parameterDetail.Value.Split(new char[] { ' ', '\t' });
                                                 ulong buff = Convert.ToUInt64(str1[0]);
                                                 ulong value = ((buff & 0x000000ff) << 24 | (buff & 0x0000ff00) << 8 | (buff & 0x00ff0000) >> 8 | (buff & 0xff000000) >> 24);
-                                                ulong swapvalue = value;
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Travel counter", Value = swapvalue.ToString() });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Travel counter", Value = value.ToString() });
                                             }
                                             else if (parameterDetail.Name == "ValveDiagnosis_valveTravelCounterLimit_HrtCmd")
                                             {
@@ -927,8 +897,7 @@ namespace TZIDC_HART_PrintUIP
                                                 string[] str1 = parameterDetail.Value.Split(new char[] { ' ', '\t' });
                                                 ulong buff = Convert.ToUInt64(str1[0]);
                                                 ulong value = ((buff & 0x000000ff) << 24 | (buff & 0x0000ff00) << 8 | (buff & 0x00ff0000) >> 8 | (buff & 0xff000000) >> 24);
-                                                ulong swapvalue = value;
-                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Travel counter limit", Value = swapvalue.ToString() });
+                                                ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Travel counter limit", Value = value.ToString() });
                                             }
                                             else if (parameterDetail.Name == "TzidcMapper_lowCutOffI16toFlt_HrtCmd")
                                             {
@@ -1041,8 +1010,7 @@ namespace TZIDC_HART_PrintUIP
                                                 // Active Low. Matching is on exact decimal text, so
                                                 // a value written differently, such as "07", adds no
                                                 // row.
-                                                string str1 = parameterDetail.Value;
-                                                string localVariable = Convert.ToString(str1);
+                                                string localVariable = parameterDetail.Value;
                                                 // Both lists cover only the blocks 0–7, 16–23,
                                                 // 32–39, 48–55, 72–79, 88–95, 104–111, 120–127,
                                                 // 200–207, 216–223, 232–239 and 248–255. Any other
@@ -1082,47 +1050,45 @@ namespace TZIDC_HART_PrintUIP
                                             }
                                             else if (parameterDetail.Name == "binaryOutConfiguration_01")
                                             {
-                                                string str1 = parameterDetail.Value;
-                                                string locualVariablear = Convert.ToString(str1);
+                                                string localVariable = parameterDetail.Value;
                                                 // Switch 1 logic is bit 1 (value 2). Within each
                                                 // block, 0, 1, 4 and 5 print Active High and 2, 3, 6
                                                 // and 7 print Active Low. Example: 18 (16 + 2) is
                                                 // Active Low.
-                                                if (locualVariablear == "0" || locualVariablear == "1" || locualVariablear == "4" || locualVariablear == "5" ||
-                                                    locualVariablear == "16" || locualVariablear == "17" || locualVariablear == "20" || locualVariablear == "21" ||
-                                                    locualVariablear == "32" || locualVariablear == "33" || locualVariablear == "36" || locualVariablear == "37" ||
-                                                    locualVariablear == "48" || locualVariablear == "49" || locualVariablear == "52" || locualVariablear == "53" ||
-                                                    locualVariablear == "72" || locualVariablear == "73" || locualVariablear == "76" || locualVariablear == "77" ||
-                                                    locualVariablear == "88" || locualVariablear == "89" || locualVariablear == "92" || locualVariablear == "93" ||
-                                                    locualVariablear == "104" || locualVariablear == "105" || locualVariablear == "108" || locualVariablear == "109" ||
-                                                    locualVariablear == "120" || locualVariablear == "121" || locualVariablear == "124" || locualVariablear == "125" ||
-                                                    locualVariablear == "200" || locualVariablear == "201" || locualVariablear == "204" || locualVariablear == "205" ||
-                                                    locualVariablear == "216" || locualVariablear == "217" || locualVariablear == "220" || locualVariablear == "221" ||
-                                                    locualVariablear == "232" || locualVariablear == "233" || locualVariablear == "236" || locualVariablear == "237" ||
-                                                    locualVariablear == "248" || locualVariablear == "249" || locualVariablear == "252" || locualVariablear == "253")
+                                                if (localVariable == "0" || localVariable == "1" || localVariable == "4" || localVariable == "5" ||
+                                                    localVariable == "16" || localVariable == "17" || localVariable == "20" || localVariable == "21" ||
+                                                    localVariable == "32" || localVariable == "33" || localVariable == "36" || localVariable == "37" ||
+                                                    localVariable == "48" || localVariable == "49" || localVariable == "52" || localVariable == "53" ||
+                                                    localVariable == "72" || localVariable == "73" || localVariable == "76" || localVariable == "77" ||
+                                                    localVariable == "88" || localVariable == "89" || localVariable == "92" || localVariable == "93" ||
+                                                    localVariable == "104" || localVariable == "105" || localVariable == "108" || localVariable == "109" ||
+                                                    localVariable == "120" || localVariable == "121" || localVariable == "124" || localVariable == "125" ||
+                                                    localVariable == "200" || localVariable == "201" || localVariable == "204" || localVariable == "205" ||
+                                                    localVariable == "216" || localVariable == "217" || localVariable == "220" || localVariable == "221" ||
+                                                    localVariable == "232" || localVariable == "233" || localVariable == "236" || localVariable == "237" ||
+                                                    localVariable == "248" || localVariable == "249" || localVariable == "252" || localVariable == "253")
                                                 {
                                                     ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Switch 1 logic", Value = "Active High" });
                                                 }
-                                                if (locualVariablear == "2" || locualVariablear == "3" || locualVariablear == "6" || locualVariablear == "7" ||
-                                                    locualVariablear == "18" || locualVariablear == "19" || locualVariablear == "22" || locualVariablear == "23" ||
-                                                    locualVariablear == "34" || locualVariablear == "35" || locualVariablear == "38" || locualVariablear == "39" ||
-                                                    locualVariablear == "50" || locualVariablear == "51" || locualVariablear == "54" || locualVariablear == "55" ||
-                                                    locualVariablear == "74" || locualVariablear == "75" || locualVariablear == "78" || locualVariablear == "79" ||
-                                                    locualVariablear == "90" || locualVariablear == "91" || locualVariablear == "94" || locualVariablear == "95" ||
-                                                    locualVariablear == "106" || locualVariablear == "107" || locualVariablear == "110" || locualVariablear == "111" ||
-                                                    locualVariablear == "122" || locualVariablear == "123" || locualVariablear == "126" || locualVariablear == "127" ||
-                                                    locualVariablear == "202" || locualVariablear == "203" || locualVariablear == "206" || locualVariablear == "207" ||
-                                                    locualVariablear == "218" || locualVariablear == "219" || locualVariablear == "222" || locualVariablear == "223" ||
-                                                    locualVariablear == "234" || locualVariablear == "235" || locualVariablear == "238" || locualVariablear == "239" ||
-                                                    locualVariablear == "250" || locualVariablear == "251" || locualVariablear == "254" || locualVariablear == "255")
+                                                if (localVariable == "2" || localVariable == "3" || localVariable == "6" || localVariable == "7" ||
+                                                    localVariable == "18" || localVariable == "19" || localVariable == "22" || localVariable == "23" ||
+                                                    localVariable == "34" || localVariable == "35" || localVariable == "38" || localVariable == "39" ||
+                                                    localVariable == "50" || localVariable == "51" || localVariable == "54" || localVariable == "55" ||
+                                                    localVariable == "74" || localVariable == "75" || localVariable == "78" || localVariable == "79" ||
+                                                    localVariable == "90" || localVariable == "91" || localVariable == "94" || localVariable == "95" ||
+                                                    localVariable == "106" || localVariable == "107" || localVariable == "110" || localVariable == "111" ||
+                                                    localVariable == "122" || localVariable == "123" || localVariable == "126" || localVariable == "127" ||
+                                                    localVariable == "202" || localVariable == "203" || localVariable == "206" || localVariable == "207" ||
+                                                    localVariable == "218" || localVariable == "219" || localVariable == "222" || localVariable == "223" ||
+                                                    localVariable == "234" || localVariable == "235" || localVariable == "238" || localVariable == "239" ||
+                                                    localVariable == "250" || localVariable == "251" || localVariable == "254" || localVariable == "255")
                                                 {
                                                     ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + "Switch 1 logic", Value = "Active Low" });
                                                 }
                                             }
                                             else if (parameterDetail.Name == "binaryOutConfiguration_02")
                                             {
-                                                string str1 = parameterDetail.Value;
-                                                string localVariable = Convert.ToString(str1);
+                                                string localVariable = parameterDetail.Value;
                                                 // Switch 2 logic is bit 2 (value 4). Within each
                                                 // block, 0 to 3 print Active High and 4 to 7 print
                                                 // Active Low. Example: 52 (48 + 4) is Active Low.
@@ -1159,8 +1125,7 @@ namespace TZIDC_HART_PrintUIP
                                             }
                                             else if (parameterDetail.Name == "binaryOutConfiguration_03")
                                             {
-                                                string str1 = parameterDetail.Value;
-                                                string localVariable = Convert.ToString(str1);
+                                                string localVariable = parameterDetail.Value;
                                                 // Switch 1 direction is bit 4 (value 16). Example: 0
                                                 // to 7 and 32 to 39 print rising, while 16 to 23 and
                                                 // 48 to 55 print falling. 88 (64 + 16 + 8) is
@@ -1198,8 +1163,7 @@ namespace TZIDC_HART_PrintUIP
                                             }
                                             else if (parameterDetail.Name == "binaryOutConfiguration_04")
                                             {
-                                                string str1 = parameterDetail.Value;
-                                                string localVariable = Convert.ToString(str1);
+                                                string localVariable = parameterDetail.Value;
                                                 // Switch 2 direction is bit 5 (value 32). Example: 0
                                                 // to 23 print rising and 32 to 55 print falling. 72
                                                 // (64 + 8) is rising, and 104 (64 + 32 + 8) is
@@ -2241,9 +2205,9 @@ namespace TZIDC_HART_PrintUIP
                                                 {
                                                     string[] str2 = parameterDetail.Value.Split(new char[] { 'E' });
                                                     double sensorPara = Convert.ToDouble(str2[0]);
-                                                    stMaxst = sensorPara.ToString("F6");
-                                                    stMaxst = stMaxst + "E" + str2[1];
-                                                    ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = stMaxst });
+                                                    coefficientText = sensorPara.ToString("F6");
+                                                    coefficientText = coefficientText + "E" + str2[1];
+                                                    ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = coefficientText });
                                                 }
                                                 else
                                                 {
@@ -2273,7 +2237,7 @@ namespace TZIDC_HART_PrintUIP
                                                 parameterDetail.Label = DeviceModel.ResourceProvider.GetString("res_UpperLimit");
                                                 ParameterGroups[localIndex].PrintParameters.Add(new PrintParameter { Name = leftspace + parameterDetail.Label, Value = parameterDetail.Value });
                                             }
-                                            else if (parameterDetail.Name == "date" && responce.Value != null)
+                                            else if (parameterDetail.Name == "date" && response.Value != null)
                                             {
                                                 // The date is formatted from the raw response value,
                                                 // not from the converted text, so only a response
@@ -2281,7 +2245,7 @@ namespace TZIDC_HART_PrintUIP
                                                 // read prints the stored value below. DateTime.Parse
                                                 // uses the current thread culture.
                                                 parameterDetail.Label = "Date";
-                                                string str1 = ((object)responce.Value.Value).ToString();
+                                                string str1 = response.Value.Value.ToString();
                                                 DateTime dt = DateTime.Parse(str1);
                                                 if (ci.Name == "de-DE" || ci.Name == "de")
                                                 {
